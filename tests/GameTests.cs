@@ -147,11 +147,14 @@ public class GameTests {
 		Run("wait 0.02");
 		Is("(0.0, 0.0, 2.0)", At);
 
-		vehicle.position = new Vector3(-3, 0, 1);
-		Run("swipe 0 -100");
-		Is("(0.0, 0.0, 1.0)", At);
-		Run("wait 2");
-		Is("(0.0, 0.0, 2.0)", At);
+		vehicle.position = new Vector3(5, 0, 1);
+		foreach (float beside in new[] { 0.9f, -0.9f }) {
+			Run("swipe 0 -100");
+			Is("(0.0, 0.0, 1.0)", At);
+			vehicle.position = new Vector3(beside, 0, 1);
+			Run("wait 0.02");
+			Is("(0.0, 0.0, 2.0)", At);
+		}
 	}
 
 	[Theory]
