@@ -86,7 +86,7 @@ public static class PhotonNetwork {
 	public static bool JoinRandomRoom () {
 		if (!connected) return false;
 		Room open = PhotonServer.rooms.Find(r => r.open && r.visible);
-		if (open == null) Callback(b => b.OnPhotonRandomJoinFailed(new object[] { (short)32760, "No match found" }));
+		if (open == null) Callback(b => b.OnPhotonRandomJoinFailed(new object[] { "no open room" }));
 		else Enter(open);
 		return true;
 	}
