@@ -56,11 +56,11 @@ public class PhotonView : Component {
 	// Every target runs the call in this process, the only client here.
 	public void RPC (string methodName, PhotonTargets target, params object[] parameters) {
 		foreach (UnityEngine.MonoBehaviour b in gameObject.components.OfType<UnityEngine.MonoBehaviour>().ToList()) {
-			MethodInfo m = b.GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			MethodInfo m = PlayerLoop.Method(b, methodName);
 			if (m?.IsDefined(typeof(PunRPC)) != true) continue;
 			List<object> args = (parameters ?? new object[0]).ToList();
 			if (m.GetParameters().LastOrDefault()?.ParameterType == typeof(PhotonMessageInfo)) args.Add(new PhotonMessageInfo { sender = PhotonNetwork.player });
-			if (PlayerLoop.Send(b, methodName, args.ToArray()) is IEnumerator routine) b.StartCoroutine(routine);
+			if (PlayerLoop.Call(b, m, args.ToArray()) is IEnumerator routine) b.StartCoroutine(routine);
 		}
 	}
 }

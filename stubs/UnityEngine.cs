@@ -266,10 +266,11 @@ namespace UnityEngine {
 
 		// Calls the named method, private or not, as the engine sends its messages; a script's
 		// exception is written out and the frame goes on.
-		internal static object Send (object target, string method, params object[] args) {
-			MethodInfo m = target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-			return m == null ? null : Run(() => m.Invoke(target, args));
-		}
+		internal static object Send (object target, string method, params object[] args) => Call(target, Method(target, method), args);
+
+		internal static MethodInfo Method (object target, string method) => target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+
+		internal static object Call (object target, MethodInfo m, object[] args) => m == null ? null : Run(() => m.Invoke(target, args));
 
 		static T Run<T> (Func<T> call) {
 			try {
