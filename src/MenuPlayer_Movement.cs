@@ -23,13 +23,14 @@ public class MenuPlayer_Movement : MonoBehaviour
     private Vector3 fp; // first touch position
     private Vector2 lp; // last touch position
     /// <summary>
-    /// Read once when the field initialises, so a later screen size change keeps the old threshold.
+    /// Read once in Awake, so a later screen size change keeps the old threshold.
     /// Example: a 1080-pixel-high screen gives 54 pixels.
     /// </summary>
-    private float dragDistance = Screen.height * 0.05f; //dragDistance is 5% height of the screen
+    private float dragDistance; //dragDistance is 5% height of the screen
 
     void Awake()
     {
+        dragDistance = Screen.height * 0.05f;
         mGameManager = GetComponent<MenuPlayer_GameManager>();
     }
 

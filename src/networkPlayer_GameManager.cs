@@ -37,6 +37,10 @@ public class networkPlayer_GameManager : Photon.PunBehaviour {
 		interstitial.LoadAd(request);
 	}
 
+	void OnDestroy () {
+		PhotonNetwork.OnEventCall -= OnEvent;
+	}
+
 	// This code synchronizes the characters between clients in the game
 	[PunRPC]
 	void SyncActiveCharacter (string activeCharacter, PhotonMessageInfo info) {
@@ -51,8 +55,9 @@ public class networkPlayer_GameManager : Photon.PunBehaviour {
 	// players to start game. If so it sends RPC when everyone joins (RPC method is below.
 	public override void OnPhotonPlayerConnected (PhotonPlayer newPlayer) {
 		base.OnPhotonPlayerConnected(newPlayer);
-		// When there is 4 players in the game then it starts to count down the game 
-		if (PhotonNetwork.playerList.Length == gameSize) {
+		// When there is 4 players in the game then it starts to count down the game; only the master
+		// client's own object sends it, so it goes out once
+		if (PhotonNetwork.playerList.Length == gameSize && photonView.isMine && PhotonNetwork.isMasterClient) {
 			photonView.RPC("AllPlayersConnectedGameStarting",PhotonTargets.All);
 		}
 	}
@@ -139,18 +144,18 @@ public class networkPlayer_GameManager : Photon.PunBehaviour {
 		statusBar.PrintTheText("1", 0.05f);
 		yield return new WaitForSeconds(1);
 		this.transform.position = Vector3.zero;
-		// Clearing moving unlocks swipe input, which stays locked from race load until GO.
+		// Clearing moving unlocks input, which stays locked from race load until GO.
 		movScript.moving = false;
 		statusBar.PrintTheText("GO!!!", 0.002f);
 	}
 
 	// What happens when you reach the finish line
 	public void FinishedTheRace () {
-		PhotonNetwork.RaiseEvent(1, null, true, RaiseEventOptions.Default);
-		lastFinishedPos++;
 		if (!photonView.isMine) {
 			return;
 		}
+		PhotonNetwork.RaiseEvent(1, null, true, RaiseEventOptions.Default);
+		lastFinishedPos++;
 		// Places beyond 4 show no message and award no points.
 		if (lastFinishedPos == 1) {
 			statusBar.PrintTheText("Congratz! You finished first!\nYou receive 100 points!", 0.05f);

@@ -31,9 +31,10 @@ public class networkPlayer_Movement : Photon.PunBehaviour {
 	/// The swipe threshold is 5% of screen height. On a 1920 px tall screen that is 96 px; anything
 	/// shorter counts as a tap.
 	/// </summary>
-	float dragDistance = Screen.height * 0.05f;
+	float dragDistance;
 
 	void Awake () {
+		dragDistance = Screen.height * 0.05f;
 		if (photonView.isMine) {
 			myTransform = this.transform;
 		}
@@ -53,11 +54,11 @@ public class networkPlayer_Movement : Photon.PunBehaviour {
 			return;
 		}
 
-		if (Input.GetKeyDown (KeyCode.UpArrow)) {
+		if (!moving && Input.GetKeyDown (KeyCode.UpArrow)) {
 			Move (Vector3.forward);
 		}
 
-		// Touch is ignored mid-hop and until the countdown ends.
+		// Input is ignored mid-hop, until the countdown ends and after the finish.
 		if (!moving) {
 			foreach (Touch touch in Input.touches) {
 				if (touch.phase == TouchPhase.Began) {
@@ -195,6 +196,10 @@ public class networkPlayer_Movement : Photon.PunBehaviour {
 		boom.transform.localPosition = myTransform.position - grassLastPos;
 		boom.SetActive(true);
 		Handheld.Vibrate();
+		// A death ends the hop and the plank ride, so neither moves the player from where it respawns.
+		iTween.Stop(this.gameObject);
+		moving = false;
+		onPlank = false;
 		myTransform.position = grassLastPos;
 	}
 }

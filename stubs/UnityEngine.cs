@@ -156,7 +156,7 @@ namespace UnityEngine {
 			if (destroyed) return;
 			base.Kill();
 			all.Remove(this);
-			foreach (Component c in components) c.destroyed = true;
+			foreach (Component c in components.ToList()) c.Kill();
 			foreach (Transform child in transform.children.ToList()) child.gameObject.Kill();
 			transform.parent?.children.Remove(transform);
 		}
@@ -172,7 +172,7 @@ namespace UnityEngine {
 		public bool CompareTag (string tag) => gameObject.tag == tag;
 		internal override void Kill () {
 			base.Kill();
-			gameObject.components.Remove(this);
+			if (!gameObject.destroyed) gameObject.components.Remove(this);
 		}
 	}
 
@@ -214,8 +214,18 @@ namespace UnityEngine {
 		internal bool awoken, started;
 		public void Invoke (string methodName, float time) { PlayerLoop.timers.Add((this, methodName, PlayerLoop.time + time)); }
 		public void CancelInvoke (string methodName) { PlayerLoop.timers.RemoveAll(t => t.owner == this && t.method == methodName); }
-		public void StartCoroutine (IEnumerator routine) { PlayerLoop.Step(new PlayerLoop.Routine { owner = this, steps = routine }); }
-		public void StopAllCoroutines () { PlayerLoop.routines.RemoveAll(r => r.owner == this); }
+		public void StartCoroutine (IEnumerator routine) { PlayerLoop.Step(new PlayerLoop.Routine { owner = Alive(), steps = routine }); }
+		public void StopAllCoroutines () {
+			MonoBehaviour self = Alive();
+			PlayerLoop.routines.RemoveAll(r => r.owner == self);
+		}
+
+		// As in the engine, a destroyed behaviour throws when used, and one that woke gets OnDestroy.
+		MonoBehaviour Alive () => destroyed ? throw new NullReferenceException("The object of type " + GetType().Name + " has been destroyed but you are still trying to access it.") : this;
+		internal override void Kill () {
+			if (awoken && !destroyed) PlayerLoop.Send(this, "OnDestroy");
+			base.Kill();
+		}
 	}
 
 	public class WaitForSeconds {

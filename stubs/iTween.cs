@@ -22,7 +22,7 @@ public class iTween : MonoBehaviour {
 	// Along "path" (world points), or to "position" (local with "isLocal"); a new move on an
 	// object replaces the one running on it.
 	public static void MoveTo (GameObject target, Hashtable args) {
-		foreach (iTween old in running.FindAll(t => t.gameObject == target)) End(old);
+		Stop(target);
 		iTween tween = target.AddComponent<iTween>();
 		tween.isLocal = args["isLocal"] is bool local && local;
 		Vector3 from = tween.isLocal ? target.transform.localPosition : target.transform.position;
@@ -39,6 +39,10 @@ public class iTween : MonoBehaviour {
 
 	public static void Stop () {
 		foreach (iTween tween in running.ToArray()) End(tween);
+	}
+
+	public static void Stop (GameObject target) {
+		foreach (iTween tween in running.FindAll(t => t.gameObject == target)) End(tween);
 	}
 
 	static void End (iTween tween) {

@@ -155,6 +155,16 @@ public class GameTests {
 			Run("wait 0.02");
 			Is("(0.0, 0.0, 2.0)", At);
 		}
+
+		// A vehicle that comes beside the player as a hop starts ends the hop there.
+		vehicle.position = new Vector3(5, 0, 1);
+		Run("swipe 0 -100");
+		vehicle.position = new Vector3(-1.05f, 0, 1);
+		Run("swipe 100 0");
+		Is("(0.0, 0.0, 2.0)", At);
+		vehicle.position = new Vector3(5, 0, 1);
+		Run("swipe 0 -100");
+		Is("(0.0, 0.0, 1.0)", At);
 	}
 
 	[Theory]
@@ -190,6 +200,13 @@ public class GameTests {
 		Assert.False(PhotonNetwork.inRoom);
 		Assert.Equal("Main Menu", Scene);
 		Assert.Equal("Menu Player", Player.name);
+
+		// The next race counts places afresh.
+		Go();
+		Run("finish");
+		Player.transform.position = new Vector3(0, 0, 3);
+		Run("up");
+		Assert.Equal(150, PlayerPrefs.GetInt("Points"));
 	}
 
 	[Fact]
