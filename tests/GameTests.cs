@@ -156,7 +156,7 @@ public class GameTests {
 			Is("(0.0, 0.0, 2.0)", At);
 		}
 
-		// A vehicle that comes beside the player as a hop starts ends the hop there.
+		// A vehicle that comes beside the player as a hop starts sends it back to the last grass, and the hop ends.
 		vehicle.position = new Vector3(5, 0, 1);
 		Run("swipe 0 -100");
 		vehicle.position = new Vector3(-1.05f, 0, 1);
