@@ -20,11 +20,11 @@ public class global_StatusBar : MonoBehaviour
 
         if (txt != null)
         {
-            StartCoroutine(DoTheThing(printThis, delayTime));
+            StartCoroutine(TypeTheText(printThis, delayTime));
         }
     }
 
-    public IEnumerator DoTheThing(string printThis, float delayTime)
+    public IEnumerator TypeTheText(string printThis, float delayTime)
     {
         // Characters appear one per delayTime; an empty string leaves the text blank with no
         // sound.
