@@ -47,7 +47,7 @@ public class networkPlayer_GameManager : Photon.PunBehaviour {
 		// Only the sender's own view activates the child. A child named exactly after the
 		// character must exist under this object.
 		if (photonView.ownerId == info.sender.ID) {
-			transform.gameObject.transform.FindChild(activeCharacter).gameObject.SetActive(true);
+			transform.FindChild(activeCharacter).gameObject.SetActive(true);
 		}
 	}
 
