@@ -86,7 +86,6 @@ public class networkPlayer_GameManager : Photon.PunBehaviour {
 		base.OnPhotonPlayerDisconnected(otherPlayer);
 		// Only in the menu does a leaver reopen the room; during the race it stays closed.
 		if (SceneManagerHelper.ActiveSceneName == "Main Menu") {
-			base.OnPhotonPlayerDisconnected(otherPlayer);
 			photonView.RPC("PlayerDisconnectedWait",PhotonTargets.All);
 		}
 	}
